@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class CameraClear : MonoBehaviour
+{
+	void Awake()
+	{
+		DontDestroyOnLoad(this);
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public enum ProductName
+{
+	FullVersion,
+	UnlockBonusLevels,
+	Count
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ResourceCash : MonoBehaviour
+{
+	public Texture2D[] Textures;
+	
+	void Awake()
+	{
+		DontDestroyOnLoad(this);
+	}
+}

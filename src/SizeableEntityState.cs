@@ -1,0 +1,5 @@
+public enum SizeableEntityState
+{
+    Normal,
+    Big
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+
+public enum SoundName
+{ 
+    Body1,
+    Body2,
+    Body3,
+    Bonus1,
+    Bonus2,
+    Bounce,
+    Bubble1,
+    Bubble2,
+    Bubble3,
+    Click,
+    FanOff,
+    FanOn,
+    FanWorking,
+    GetHead,
+    LevelCompleted,
+    LostHead,
+    PlungerIn,
+    PlungerOff,
+    PlungerOn,
+    PlungerOut,
+    SpongeIn1,
+    SpongeIn2,
+    SpongeIn3,
+    SpongeOut1,
+    SpongeOut2,
+    SpongeOut3,
+    Star1,
+    Star2,
+    Star3,
+    Trampoline,
+    Boom
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+using System.Xml.Serialization;
+
+public static class StringsHelper 
+{
+	public static string GetWorldName(WorldType worldType)
+	{
+		StringName stringName = StringName.World1 + (int)worldType;
+			
+		return Strings.Get(stringName);
+	}
+
+	public static string GetAchievementName(AchievementName achievementName)
+	{			
+		StringName stringName = StringName.Achiev_FtrF + (int)achievementName;
+			
+		return Strings.Get(stringName);
+	}
+}

@@ -1,0 +1,8 @@
+public enum WorldType {
+	Bonus,
+	_1,
+	_2,
+	_3,
+	_4,
+	Count
+}
