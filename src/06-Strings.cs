@@ -28,7 +28,7 @@ public class ListKeyString : List<KeyString>
 	
 	public string[] GetAsEnumArray()
 	{
-		int last = (int)StringName.None;
+		int last = (int)StringName.Count;
 
 		string[] dst = new string[last];
 

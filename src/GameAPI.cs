@@ -146,7 +146,7 @@ public class GameAPI : MonoBehaviour
     {
         Profile profile = Profiles.Active;
 
-        LevelDescription levelDesc = LevelDescription.Get(profile.LastPlayedWorld, profile.LastPlayedLevel);
+        LevelInfo        levelDesc = LevelDescription.Get(profile.LastPlayedWorld, profile.LastPlayedLevel);
         BonusType        bonus = levelDesc.Bonus;
 
         GameObject go = GameObject.Find("Bonus");
@@ -231,7 +231,7 @@ public class GameAPI : MonoBehaviour
         Profile profile = Profiles.Active;
 
         profile.LastPlayedWorld = profile.SelectedWorld;
-        Options.DefaultDialog = (profile.SelectedWorld == WorldType._1 ? DialogName.SelectLevel1 : DialogName.SelectLevel2);
+        Options.DefaultDialog = (profile.SelectedWorld == WorldType.Bonus ? DialogName.Collection : DialogName.SelectLevel);
 
         Application.LoadLevel(SceneNavigation.MenuScene);
     }
@@ -241,7 +241,7 @@ public class GameAPI : MonoBehaviour
         Profile profile = Profiles.Active;
 
         profile.LastPlayedWorld = profile.SelectedWorld;
-        Options.DefaultDialog = (profile.SelectedWorld == WorldType._1 ? DialogName.SelectLevel1 : DialogName.SelectLevel2);
+        Options.DefaultDialog = (profile.SelectedWorld == WorldType.Bonus ? DialogName.Collection : DialogName.SelectLevel);
 
         // Go to the next world
         if (WorldDesc.IsLastLevel(profile.LastPlayedWorld, profile.LastPlayedLevel))

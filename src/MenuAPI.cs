@@ -94,7 +94,7 @@ public class MenuAPI : MonoBehaviour
 		
 		_Dialogs[ (int)DialogName.SelectLevel ]	= (SelectLevelDlg)GameObject.Find( "MenuAPI/SelectLevelDlg" ).GetComponent( typeof( SelectLevelDlg ) );
 		
-		_Dialogs[ (int)DialogName.CollectionDlg ]	= (CollectionDlg)GameObject.Find( "MenuAPI/CollectionDlg" ).GetComponent( typeof( CollectionDlg ) );
+		_Dialogs[ (int)DialogName.Collection ]	= (CollectionDlg)GameObject.Find( "MenuAPI/CollectionDlg" ).GetComponent( typeof( CollectionDlg ) );
 		
 		_Dialogs[ (int)DialogName.Credits ]	= (CreditsDlg)GameObject.Find("MenuAPI/CreditsDlg").GetComponent( typeof( CreditsDlg ) );
 		

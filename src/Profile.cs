@@ -18,9 +18,9 @@ public class Profile
 	{
 		Name		= name;
 
-		SelectedWorld	= WorldType.World_1;
+		SelectedWorld	= WorldType._1;
 		
-		LastPlayedWorld	= WorldType.World_1;
+		LastPlayedWorld	= WorldType._1;
 		LastPlayedLevel	= -1;
 		
 		Table			= new ProfileRecord( true );
@@ -31,9 +31,9 @@ public class Profile
 	
 	public void ResetGameProgress()
 	{
-		SelectedWorld	= WorldType.World_1;
+		SelectedWorld	= WorldType._1;
 		
-		LastPlayedWorld	= WorldType.World_1;
+		LastPlayedWorld	= WorldType._1;
 		LastPlayedLevel	= -1;
 		
 		Table.Reset();		
@@ -52,12 +52,12 @@ public class Profile
 		
 		Table.UnlockAll();
 
-		Table.WorldRecords[(int)WorldType.World_1].Records[0].Reset();
+		Table.WorldRecords[(int)WorldType._1].Records[0].Reset();
 	}
 
 	public void UnlockFirstLevel()
 	{
-		if ( SelectedWorld != WorldType.Collection )
+		if ( SelectedWorld != WorldType.Bonus )
 		{
 			Table.UnlockFirstLevel( ( int )SelectedWorld );
 		}
@@ -106,7 +106,7 @@ public class Profile
 			return false;
 		}
 
-		if ( LastPlayedWorld != WorldType.Collection )
+		if ( LastPlayedWorld != WorldType.Bonus )
 		{
 			ScoreRecord rec	= Table[(int)LastPlayedWorld][LastPlayedLevel + 1];
 			
@@ -130,7 +130,7 @@ public class Profile
 			levels[i]			= Table.Get( place.World )[place.Level].Bonus;
 		}
 		
-		int bonusCount	= WorldDesc.LevelsPerWorld[(int)WorldType.Collection];
+		int bonusCount	= WorldDesc.LevelsPerWorld[(int)WorldType.Bonus];
 		for ( int i = 0; i < bonusCount; ++i )
 		{
 			int index	= i * 3;
@@ -143,7 +143,7 @@ public class Profile
 
 			if ( unlocked )
 			{
-				var curRec	= Table[(int)WorldType.Collection][ i ];
+				var curRec	= Table[(int)WorldType.Bonus][ i ];
 				
 				if ( curRec.Stars == -1 )
 				{

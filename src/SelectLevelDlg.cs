@@ -83,7 +83,7 @@ public class SelectLevelDlg : Dialog
         string rootName = "MenuAPI/SelectLevelDlg/";
 
         // Buttons
-        int buttonsCount = WorldDesc.LevelsPerWorld[(int)WorldType.Normal];
+        int buttonsCount = WorldDesc.LevelsPerWorld[(int)WorldType._1];
         _Buttons = new LevelButton[buttonsCount];
 
         // Position of first button

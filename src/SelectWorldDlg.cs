@@ -48,7 +48,7 @@ public class SelectWorldDlg : Dialog
 		{
 			Profile prof	= Profiles.Active;
 
-			prof.SelectedWorld	= WorldType.World_2;
+			prof.SelectedWorld	= WorldType._2;
 			_ScrollList.ScrollToItem( (int)prof.SelectedWorld, 0.0f );
 
 			Setup();
@@ -88,15 +88,15 @@ public class SelectWorldDlg : Dialog
 	{
 		int stars	= Profiles.Active.Table.GetTotalStars();
 		
-		bool unlocked	= stars >= WorldDesc.RequiredStarsPerWorld[(int)WorldType.World_2];		
+		bool unlocked	= stars >= WorldDesc.RequiredStarsPerWorld[(int)WorldType._2];		
 		_World2.controlIsEnabled	= unlocked;
 		_World2Lock.SetActiveRecursively( !unlocked );
 
-		unlocked	= stars >= WorldDesc.RequiredStarsPerWorld[(int)WorldType.World_3];		
+		unlocked	= stars >= WorldDesc.RequiredStarsPerWorld[(int)WorldType._3];		
 		_World3.controlIsEnabled	= unlocked;
 		_World3Lock.SetActiveRecursively( !unlocked );
 
-		unlocked	= stars >= WorldDesc.RequiredStarsPerWorld[(int)WorldType.World_4];		
+		unlocked	= stars >= WorldDesc.RequiredStarsPerWorld[(int)WorldType._4];		
 		_World4.controlIsEnabled	= unlocked;
 		_World4Lock.SetActiveRecursively( !unlocked );
 
@@ -134,7 +134,7 @@ public class SelectWorldDlg : Dialog
 		_MenuAPI.HideDialog( _DialogName );		
 		
 		WorldType world	= Profiles.Active.SelectedWorld;
-		_MenuAPI.ShowDialog( (world == WorldType.Collection) ? DialogName.CollectionDlg : DialogName.SelectLevel );
+		_MenuAPI.ShowDialog( (world == WorldType.Bonus) ? DialogName.Collection : DialogName.SelectLevel );
 
 		_MenuAPI.Transition.Hide();
 	}

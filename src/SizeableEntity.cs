@@ -63,7 +63,7 @@ public class SizeableEntity : Entity
             State = SizeableEntityState.Big;
 
             int   index = Random.Range(0, 3);
-            SoundName sound = (SoundName)((int)SoundName.UpgradeShape1 + index);
+            SoundName sound = (SoundName)((int)SoundName.SpongeIn1 + index);
             Sound.Play(sound);
         }
 
@@ -72,7 +72,7 @@ public class SizeableEntity : Entity
             State = SizeableEntityState.Normal;
 
             int   index = Random.Range(0, 3);
-            SoundName sound = (SoundName)((int)SoundName.ReduceShape1 + index);
+            SoundName sound = (SoundName)((int)SoundName.SpongeOut1 + index);
             Sound.Play(sound);
         }
 

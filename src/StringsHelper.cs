@@ -12,7 +12,7 @@ public static class StringsHelper
 
 	public static string GetAchievementName(AchievementName achievementName)
 	{			
-		StringName stringName = StringName.Achiev_FtrF + (int)achievementName;
+		StringName stringName = StringName.Inception + (int)achievementName;
 			
 		return Strings.Get(stringName);
 	}

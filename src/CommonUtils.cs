@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class CommonUtils
+{
+	public static void ResetLocalPosition( GameObject go )
+	{
+		go.transform.localPosition = Vector3.zero;
+	}
+}

@@ -1,0 +1,4 @@
+// The playing screen: its menu and restart buttons call GameAPI's OnMenu and OnRestart
+public class GameDlg : GameDialog
+{
+}

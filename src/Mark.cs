@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Mark : MonoBehaviour
+{
+	public void Hide()
+	{
+		gameObject.SetActiveRecursively( false );
+	}
+}
