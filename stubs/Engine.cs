@@ -89,6 +89,7 @@ namespace UnityEngine
 		}
 
 		public Component GetComponent(Type type) { return components.FirstOrDefault(type.IsInstanceOfType); }
+		public Component[] GetComponents(Type type) { return components.Where(type.IsInstanceOfType).ToArray(); }
 
 		public T AddComponent<T>() where T : Component, new() { return (T)Attach(new T()); }
 
