@@ -94,7 +94,7 @@ public static class Scenes
 		sponge.Colliders[0].gameObject.tag = "ui";
 		sponge.Colliders[0].size = new Vector3(120, 60, 1);
 
-		Entity<Springboard>("Springboard", 800, 300, 120, 20).transform.localEulerAngles = new Vector3(0, 0, 30);
+		Entity<Springboard>("Springboard", 800, 300, 120, 20).transform.localEulerAngles = new Vector3(0, 0, -30);
 		Entity<Fan>("Fan", 150, 600, 0, 0).gameObject.AddComponent<AudioSource>().clip = new AudioClip { name = SoundName.FanWorking.ToString() };
 
 		Rope rope = Fill(new GameObject("Rope").AddComponent<Rope>());

@@ -69,7 +69,7 @@ namespace UnityEngine
 
 		static string FileName
 		{
-			get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "DalvetraEntertainment", "LostHead", "prefs"); }
+			get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "DalvetraEntertainment", "LostHead", "prefs"); }
 		}
 
 		static Dictionary<string, string> Values
