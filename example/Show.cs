@@ -23,6 +23,8 @@ public static class Show
 				else if (c is UIButton) Console.WriteLine("  [" + path + "]" + (((UIButton)c).controlIsEnabled ? "" : " disabled"));
 				else if (c is AchievementDlg) Console.WriteLine("achievement shown");
 				else if (c is Entity) Console.WriteLine(path + " at " + go.transform.position + (c is SizeableEntity ? " " + ((SizeableEntity)c).State : ""));
+				else if (c is ConfigurableJoint) Console.WriteLine(path + " at " + go.transform.position);
+				else if (c is RageSpline) Console.WriteLine(path + " from " + ((RageSpline)c).GetPointPos(0));
 				else if (c is AudioSource) Console.WriteLine(path + ": volume " + ((AudioSource)c).volume.ToString("0.00", CultureInfo.InvariantCulture)
 					+ Playing((AudioSource)c));
 			}
