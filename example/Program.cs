@@ -54,9 +54,14 @@ public static class Program
 				break;
 			case "wait": Engine.Run(Number(words[1])); break;
 			case "move": GameObject.Find(words[1]).transform.position = new Vector3(Number(words[2]), Number(words[3])); break;
+			case "pause":
+			case "resume":
+				Engine.Broadcast("OnApplicationPause", words[0] == "pause");
+				Engine.Frame();
+				break;
 			case "show": Show.Screen(); break;
 			case "quit": Application.Quit(); break;
-			default: Console.WriteLine("? press PATH [VALUE] | type TEXT | tap X Y | wait SECONDS | move PATH X Y | show | quit"); break;
+			default: Console.WriteLine("? press PATH [VALUE] | type TEXT | tap X Y | wait SECONDS | move PATH X Y | pause | resume | show | quit"); break;
 		}
 	}
 

@@ -224,7 +224,7 @@ public class JobTests
 		string pause = "press Game/GameDlg/MenuBtn\n";
 		string output = _Game.Run(Level1 + pause + "show\nwait 1\nshow\npress Game/StandalonePauseDlg/ContinueBtn\nwait 0.2\nshow\n"
 			+ pause + "press Game/StandalonePauseDlg/RestartBtn\nwait 0.5\nshow\n" + pause + "press Game/StandalonePauseDlg/ChooseLevelBtn\nwait 1\nshow\n"
-			+ "press MenuAPI/SelectLevelDlg/Level_1/Btn\nwait 0.5\n" + pause + "press Game/StandalonePauseDlg/MainMenuBtn\nwait 1\nshow\n");
+			+ "press MenuAPI/SelectLevelDlg/Level_1/Btn\nwait 0.5\npause\nresume\nwait 0.1\nshow\npress Game/StandalonePauseDlg/MainMenuBtn\nwait 1\nshow\n");
 		string[] shows = output.Split("-- scene");
 
 		Assert.Contains("dialog Game/StandalonePauseDlg", shows[1]);
@@ -235,7 +235,8 @@ public class JobTests
 		Assert.Contains("dialog Game/GameDlg", shows[4]);
 		Assert.True(float.Parse(Position(shows[4], "Hero").Split(',')[1]) > float.Parse(Position(shows[3], "Hero").Split(',')[1]));
 		Assert.Contains("dialog MenuAPI/SelectLevelDlg", shows[5]);
-		Assert.Contains("dialog MenuAPI/MainMenuDlg", shows[6]);
+		Assert.Contains("dialog Game/StandalonePauseDlg", shows[6]);
+		Assert.Contains("dialog MenuAPI/MainMenuDlg", shows[7]);
 	}
 
 	[Fact]

@@ -128,8 +128,15 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void SceneNavigation_BuildIndicesOfWorldsAndLevels()
+	public void SceneNavigation_BuildIndicesOfWorldsAndLevelsBothWays()
 	{
+		Profile profile = NewPlayer();
+		Scenes.Register();
+		Application.LoadLevel(44);
+		Engine.Frame();
+		Assert.Equal(WorldType._2, profile.LastPlayedWorld);
+		Assert.Equal(14, profile.LastPlayedLevel);
+
 		Assert.Equal(3, SceneNavigation.GetBuildLevelIndex(WorldType.Bonus, 0));
 		Assert.Equal(15, SceneNavigation.GetBuildLevelIndex(WorldType._1, 0));
 		Assert.Equal(44, SceneNavigation.GetBuildLevelIndex(WorldType._2, 14));
