@@ -14,7 +14,7 @@ public static class Scenes
 		Physics.gravity = new Vector3(0, -1000, 0);
 
 		Engine.RegisterScene(0, "Start", () => new GameObject("LoaderStandalone").AddComponent<LoaderStandalone>());
-		Engine.RegisterScene(1, "Loader", () => Fill(new GameObject("Loader").AddComponent<Loader>()));
+		Engine.RegisterScene(1, "Loader", BuildLoader);
 		Engine.RegisterScene(2, "Menu", BuildMenu);
 		for (int i = 0; i < Levels; i++)
 		{
@@ -23,9 +23,15 @@ public static class Scenes
 		}
 	}
 
+	// Music is kept from here on (DontDestroyOnLoad), so it is made once, in the scene loaded once
+	static void BuildLoader()
+	{
+		Fill(new GameObject("Loader").AddComponent<Loader>());
+		Audio<Music>("Music", typeof(MusicName));
+	}
+
 	static void BuildMenu()
 	{
-		Audio<Music>("Music", typeof(MusicName));
 		Audio<Sound>("Sound", typeof(SoundName));
 		Camera();
 

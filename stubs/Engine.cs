@@ -279,7 +279,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Live()) Call(b, message, args);
 		}
 
-		public static void Send(GameObject go, string message, params object[] args)
+		internal static void Send(GameObject go, string message, params object[] args)
 		{
 			foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToArray())
 			{
@@ -288,7 +288,7 @@ namespace UnityEngine
 		}
 
 		// Calls a method by name, private ones included, as Unity's messages and EZGUI's controls do
-		public static void Call(MonoBehaviour b, string method, params object[] args)
+		internal static void Call(MonoBehaviour b, string method, params object[] args)
 		{
 			MethodInfo m = Find(b.GetType(), method, args.Length);
 			if (m == null) return;

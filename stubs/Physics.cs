@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-	public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+	public enum ForceMode { Force, VelocityChange }
 
 	public class Rigidbody : Component
 	{
@@ -16,20 +16,16 @@ namespace UnityEngine
 		public Vector3 centerOfMass;
 		Vector3 _Force;
 
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
 			switch (mode)
 			{
 				case ForceMode.Force: _Force += force; break;
-				case ForceMode.Acceleration: _Force += force * mass; break;
-				case ForceMode.Impulse: velocity += force / mass; break;
 				case ForceMode.VelocityChange: velocity += force; break;
 			}
 		}
 
-		public void AddRelativeForce(Vector3 force) { AddForce(transform.rotation * force); }
+		public void AddRelativeForce(Vector3 force) { AddForce(transform.rotation * force, ForceMode.Force); }
 
 		// Bodies never sleep here, so there is nothing to wake
 		public void WakeUp() { }
