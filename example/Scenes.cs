@@ -88,8 +88,9 @@ public static class Scenes
 		body.BoomPrefab = new GameObject("Boom");
 		body.BoomPrefab.active = false;
 
-		int world = Enumerable.Range(1, 4).Count(w => buildIndex >= SceneNavigation.FirstLevel + WorldDesc.LevelsPerWorld.Take(w).Sum());
-		int level = buildIndex - SceneNavigation.FirstLevel - WorldDesc.LevelsPerWorld.Take(world).Sum();
+		SceneNavigation.Init();
+		int world = SceneNavigation.StartLevels.Count(start => buildIndex >= start) - 1;
+		int level = buildIndex - SceneNavigation.StartLevels[world];
 		if (LevelDescription.Get((WorldType)world, level).Bonus != BonusType.Count)
 		{
 			Entity<Star>("Bonus", 512, 400, 40, 40).collider.isTrigger = true;
