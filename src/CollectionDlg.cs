@@ -48,6 +48,7 @@ public class CollectionDlg : Dialog
             StoreKit.OnPurchaseSuccess += OnPurchaseSuccess;
 
         Options.UnlockBonusLevels = false;
+        _UnlockBtn.gameObject.active = false;
     }
 
     public override void Hide()

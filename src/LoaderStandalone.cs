@@ -13,7 +13,7 @@ public class LoaderStandalone : MonoBehaviour
         Options.DesktopWidth = Screen.currentResolution.width;
         Options.DesktopHeight = Screen.currentResolution.height;
 
-        Version.RootPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + "/DalvetraEntertainment/LostHead/";
+        Version.RootPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify) + "/DalvetraEntertainment/LostHead/";
         if (!Directory.Exists(Version.RootPath)) {
             Directory.CreateDirectory(Version.RootPath);
         }

@@ -3,8 +3,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 
-// Starts the game as the README does (the example host), in a settings folder of its own,
-// with typed lines for input; returns what it printed
+// Starts the game as the README does (the example host), for a user whose home is a new empty
+// folder (no .config in it yet), with typed lines for input; returns what it printed
 public class GameRun
 {
 	public const string ToMenu = "wait 5\n";
@@ -20,9 +20,9 @@ public class GameRun
 		Directory.CreateDirectory(Home);
 	}
 
-	public string Folder { get { return Path.Combine(Home, "DalvetraEntertainment", "LostHead") + "/"; } }
+	public string Folder { get { return Path.Combine(Home, ".config", "DalvetraEntertainment", "LostHead") + "/"; } }
 
-	public string Prefs { get { return File.ReadAllText(Path.Combine(Home, "unity3d", "DalvetraEntertainment", "LostHead", "prefs")); } }
+	public string Prefs { get { return File.ReadAllText(Path.Combine(Home, ".config", "unity3d", "DalvetraEntertainment", "LostHead", "prefs")); } }
 
 	// On a 1024x768 desktop unless args say otherwise
 	public string Run(string script, params string[] args)
@@ -30,7 +30,8 @@ public class GameRun
 		ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
 		start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Example.dll"));
 		foreach (string arg in new[] { "--desktop", "1024x768" }.Concat(args)) start.ArgumentList.Add(arg);
-		start.Environment["XDG_CONFIG_HOME"] = Home;
+		start.Environment["HOME"] = Home;
+		start.Environment.Remove("XDG_CONFIG_HOME");
 		start.Environment["LANG"] = Language;
 		using (Process game = Process.Start(start))
 		{

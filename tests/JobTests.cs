@@ -28,6 +28,7 @@ public class JobTests
 	[Fact]
 	public void Start_CreatesSettingsFolderAppliesScreenModeAndLoadsLoader()
 	{
+		Assert.False(Directory.Exists(Path.Combine(_Game.Home, ".config")));
 		string output = _Game.Run("show\n");
 
 		Assert.True(Directory.Exists(_Game.Folder));
@@ -173,19 +174,19 @@ public class JobTests
 	}
 
 	[Fact]
-	public void Collection_OpensABonusLevelWhenItsThreeItemsAreTakenAndBuyAnswersUnpaid()
+	public void Collection_OpensABonusLevelWhenItsThreeItemsAreTakenAndBuyIsNotShown()
 	{
 		Profile profile = Player("Ann", 7);
 		profile.Table[1][3].Bonus = profile.Table[1][5].Bonus = true;
 		_Game.Save(profile);
 		string output = _Game.Run(GameRun.ToWorld1 + "press MenuAPI/SelectLevelDlg/Level_7/Btn\nwait 3\npress Game/StandaloneWinDlg/ChooseLevelBtn\nwait 1\n"
 			+ "press MenuAPI/SelectLevelDlg/BackBtn\nwait 1\npress MenuAPI/SelectWorldDlg/Page_1/WorldBtn\nwait 1\nshow\n"
-			+ "press MenuAPI/CollectionDlg/BuyBtn\npress MenuAPI/CollectionDlg/BackBtn\nwait 1\nshow\n");
+			+ "press MenuAPI/CollectionDlg/BackBtn\nwait 1\nshow\n");
 		string[] shows = output.Split("-- scene");
 
 		Assert.Contains("level MenuAPI/CollectionDlg/Page_1/Shelf_1/LevelBtn 1 stars 0", shows[1]);
 		Assert.Contains("level MenuAPI/CollectionDlg/Page_1/Shelf_2/LevelBtn 2 locked", shows[1]);
-		Assert.Contains("StoreKit: UnlockBonusLevels not paid", output);
+		Assert.DoesNotContain("[MenuAPI/CollectionDlg/BuyBtn]", shows[1]);
 		Assert.Contains("dialog MenuAPI/SelectWorldDlg", shows[2]);
 	}
 
