@@ -20,9 +20,12 @@ public class GameRun
 		Directory.CreateDirectory(Home);
 	}
 
-	public string Folder { get { return Path.Combine(Home, ".config", "DalvetraEntertainment", "LostHead") + "/"; } }
+	// What the user's application-data folder is for a home with no XDG_CONFIG_HOME
+	public string Config { get { return Path.Combine(Home, ".config"); } }
 
-	public string Prefs { get { return File.ReadAllText(Path.Combine(Home, ".config", "unity3d", "DalvetraEntertainment", "LostHead", "prefs")); } }
+	public string Folder { get { return Path.Combine(Config, "DalvetraEntertainment", "LostHead") + "/"; } }
+
+	public string Prefs { get { return File.ReadAllText(Path.Combine(Config, "unity3d", "DalvetraEntertainment", "LostHead", "prefs")); } }
 
 	// On a 1024x768 desktop unless args say otherwise
 	public string Run(string script, params string[] args)

@@ -28,7 +28,7 @@ public class JobTests
 	[Fact]
 	public void Start_CreatesSettingsFolderAppliesScreenModeAndLoadsLoader()
 	{
-		Assert.False(Directory.Exists(Path.Combine(_Game.Home, ".config")));
+		Assert.False(Directory.Exists(_Game.Config));
 		string output = _Game.Run("show\n");
 
 		Assert.True(Directory.Exists(_Game.Folder));

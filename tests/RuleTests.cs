@@ -181,7 +181,7 @@ public class RuleTests
 	{
 		GameRun run = new GameRun();
 		run.Save(new Profile("Ann"));
-		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Path.Combine(run.Home, ".config"));
+		Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", run.Config);
 		Version.RootPath = run.Folder;
 		Profiles.Init();
 		Options.DefaultDialog = DialogName.Purchase;
