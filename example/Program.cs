@@ -42,7 +42,7 @@ public static class Program
 		{
 			case "press": Press(words[1], words.Length > 2 ? Number(words[2]) : 0); break;
 			case "type":
-				foreach (char c in line.Substring(5).Replace("\\n", "\n").Replace("\\b", "\b"))
+				foreach (char c in line.Substring(Math.Min(5, line.Length)).Replace("\\n", "\n").Replace("\\b", "\b"))
 				{
 					Input.Type(c);
 					Engine.Frame();
@@ -53,7 +53,11 @@ public static class Program
 				Engine.Frame();
 				break;
 			case "wait": Engine.Run(Number(words[1])); break;
-			case "move": GameObject.Find(words[1]).transform.position = new Vector3(Number(words[2]), Number(words[3])); break;
+			case "move":
+				GameObject moved = GameObject.Find(words[1]);
+				if (moved == null) Console.WriteLine("no object at " + words[1]);
+				else moved.transform.position = new Vector3(Number(words[2]), Number(words[3]));
+				break;
 			case "pause":
 			case "resume":
 				Engine.Broadcast("OnApplicationPause", words[0] == "pause");

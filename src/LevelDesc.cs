@@ -192,7 +192,7 @@ public static class LevelDescription
             new LevelInfo(new float[] { 17, 15, 13, 0 }, new int[] { 1000, 2000, 3000, 10000 }, BonusType._29),
             new LevelInfo(new float[] { 40, 23, 22, 0 }, new int[] { 1000, 2000, 3000, 10000 }),
             new LevelInfo(new float[] { 15, 14, 13, 0 }, new int[] { 1000, 2000, 3000, 10000 }, BonusType._30),
-            new LevelInfo(new float[] { 15, 10, 9, 0 }, new int[] { 10000, 9000, 8000, 10000 }),
+            new LevelInfo(new float[] { 15, 10, 9, 0 }, new int[] { 1000, 2000, 3000, 10000 }),
             new LevelInfo(new float[] { 30, 23, 18, 0 }, new int[] { 1000, 2000, 3000, 10000 }, BonusType._31),
             new LevelInfo(new float[] { 15, 14, 13, 0 }, new int[] { 1000, 2000, 3000, 10000 }),
             new LevelInfo(new float[] { 26, 20, 16, 0 }, new int[] { 1000, 2000, 3000, 10000 }, BonusType._32),    

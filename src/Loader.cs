@@ -146,6 +146,7 @@ public class Loader : MonoBehaviour {
         byte[] data = new byte[fileStream.Length];
 
         fileStream.Read(data, 0, (int)fileStream.Length);
+        fileStream.Close();
 
         Texture2D texture = new Texture2D(1024, 768);
 

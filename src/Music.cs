@@ -70,7 +70,8 @@ public class Music : MonoBehaviour
 				
 		_Volume = PlayerPrefs.GetFloat(PrefsKey, DefaultVolume);
 		
-		DefaultVolume = _Volume;
+		if (_Volume > 0)
+			DefaultVolume = _Volume;
 		
 		AdjustVolume();
 	}

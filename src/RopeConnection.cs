@@ -80,8 +80,8 @@ public class RopeConnection : MonoBehaviour
             float m2 = Joint2.rigidbody.mass;
             float m  = 2 * m1 * m2 / (m1 + m2);
 
-            float cos1 = Mathf.Cos(Joint1.transform.localRotation.z);
-            float cos2 = Mathf.Cos(Joint2.transform.localRotation.z);
+            float cos1 = Mathf.Cos(Joint1.transform.localEulerAngles.z * Mathf.Deg2Rad);
+            float cos2 = Mathf.Cos(Joint2.transform.localEulerAngles.z * Mathf.Deg2Rad);
 
             Vector3 f1 = -cos1 * Physics.gravity * m - _A1 * m1;
             Vector3 f2 = -cos2 * Physics.gravity * m - _A2 * m2;

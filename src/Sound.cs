@@ -52,7 +52,8 @@ public class Sound : MonoBehaviour
 
         _Volume = PlayerPrefs.GetFloat(PrefsKey, DefaultVolume);
 
-        DefaultVolume = _Volume;
+        if (_Volume > 0)
+            DefaultVolume = _Volume;
 
         AdjustVolume();
     }

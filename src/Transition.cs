@@ -110,9 +110,10 @@ public class Transition : MonoBehaviour
 			yield return null;
 		}
 
-        while (BlackWaitTime > 0)
+        float wait = BlackWaitTime;
+        while (wait > 0)
         {
-            BlackWaitTime -= CalcDeltaTime();
+            wait -= CalcDeltaTime();
 
             yield return null;
         }

@@ -133,6 +133,18 @@ public class JobTests
 	}
 
 	[Fact]
+	public void Settings_SoundAndMusicTurnedOffBeforeARestartComeBackOnTheirButtons()
+	{
+		const string Toggle = GameRun.ToMenu + "press MenuAPI/MainMenuDlg/OptionsBtn\nwait 1\npress MenuAPI/SettingsDlg/SoundBtn\npress MenuAPI/SettingsDlg/MusicBtn\nshow\nquit\n";
+		Assert.Contains("Sound: volume 0.00", _Game.Run(Toggle));
+		string output = _Game.Run(Toggle);
+
+		Assert.Contains("Sound: volume 1.00", output);
+		Assert.Contains("Music: volume 0.40", output);
+		Assert.Contains("SoundCaption: Sound: on", output);
+	}
+
+	[Fact]
 	public void Settings_WindowedRefusedOnASmallDesktop()
 	{
 		string output = _Game.Run(GameRun.NewPlayer + "press MenuAPI/MainMenuDlg/OptionsBtn\nwait 1\npress MenuAPI/SettingsDlg/FullScreenBtn\nshow\n");

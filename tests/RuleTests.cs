@@ -125,6 +125,24 @@ public class RuleTests
 		Assert.Equal(1500, info.GetScore(5.5f));
 		Assert.Equal(3, info.GetStars(2));
 		Assert.Equal(6500, info.GetScore(2));
+		Assert.Equal(1000, LevelDescription.Get(WorldType._4, 5).GetScore(15));
+	}
+
+	// Job 20: a rope joint turned a quarter away from its rest holds up nothing (cos 90° = 0), so the
+	// first physics step leaves it falling straight down
+	[Fact]
+	public void RopeConnection_TheLiftFollowsTheCosineOfTheJointsTurn()
+	{
+		NewPlayer();
+		Scenes.Register();
+		Application.LoadLevel(15);
+		Engine.Frame();
+		Rigidbody joint = ((RopeConnection)GameObject.Find("RopeConnection").GetComponent(typeof(RopeConnection))).Joint1.rigidbody;
+		joint.transform.localEulerAngles = new Vector3(0, 0, 90);
+		joint.isKinematic = false;
+		while (joint.velocity.y == 0) Engine.Frame();
+
+		Assert.Equal(0, joint.velocity.x, 3);
 	}
 
 	[Fact]
