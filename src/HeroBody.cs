@@ -50,8 +50,7 @@ public class HeroBody : Entity
             UpdateWinAnimation();
         } else {
             if (_BombEnabled && !_BombPlayed) {
-                float dt = RealTime.DeltaTime;
-                _BombAnimTimer += dt;
+                _BombAnimTimer += RealTime.DeltaTime;
             }
             UpdateAnimation();
         }
@@ -64,8 +63,7 @@ public class HeroBody : Entity
         }
 
         if (_PlayingAnimation) {
-            AutoSprite sprite = Sprite;
-            UVAnimation anim = sprite.GetAnim((int)_CurrentAnim);
+            UVAnimation anim = Sprite.GetAnim((int)_CurrentAnim);
             _PlayingAnimation = anim.GetCurPosition() < anim.GetFrameCount() - 1;
         }
 
@@ -86,8 +84,7 @@ public class HeroBody : Entity
     void UpdateAnimation()
     {
         if (_PlayingAnimation) {
-            AutoSprite sprite = Sprite;
-            UVAnimation anim = sprite.GetAnim((int)_CurrentAnim);
+            UVAnimation anim = Sprite.GetAnim((int)_CurrentAnim);
             _PlayingAnimation = anim.GetCurPosition() < anim.GetFrameCount() - 1;
 
             if (_CurrentAnim == AnimName.Boom) {

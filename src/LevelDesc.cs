@@ -44,8 +44,7 @@ public class LevelInfo
 
             if (time < a && time >= b) {
                 float delta = Mathf.Clamp01(1 - (time - b)/(a - b));
-                int score = Mathf.RoundToInt(Mathf.Lerp(Scores[i], Scores[i + 1], delta));
-                return score;
+                return Mathf.RoundToInt(Mathf.Lerp(Scores[i], Scores[i + 1], delta));
             }
         }
 
@@ -91,11 +90,11 @@ public static class LevelDescription
         }
 
         for (int worldIndex = 0; worldIndex < Infos.Length; worldIndex++) {
-            for (int initLevelIndex = 0; initLevelIndex < Infos[worldIndex].Length; initLevelIndex++) {
-                LevelInfo levelInfo = Infos[worldIndex][initLevelIndex];
+            for (int levelIndex = 0; levelIndex < Infos[worldIndex].Length; levelIndex++) {
+                LevelInfo levelInfo = Infos[worldIndex][levelIndex];
                 if (levelInfo.Bonus != BonusType.Count) {
                     BonusPlaces[(int)levelInfo.Bonus].World = (WorldType)worldIndex;
-                    BonusPlaces[(int)levelInfo.Bonus].Level = initLevelIndex;
+                    BonusPlaces[(int)levelInfo.Bonus].Level = levelIndex;
                 }
             }
         }
@@ -109,8 +108,7 @@ public static class LevelDescription
 
     public static LevelInfo Get(WorldType worldType, int level)
     {
-        LevelInfo li = Infos[(int)worldType][level];
-        return li;
+        return Infos[(int)worldType][level];
     }
 
     public static BonusPlace GetBonusPlace(BonusType bonus)

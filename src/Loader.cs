@@ -13,7 +13,7 @@ public class Loader : MonoBehaviour {
 
     public GUITexture Splash;
 
-    private Loader.State _State;
+    private State _State;
 
     private float _Timer;
 
@@ -157,14 +157,11 @@ public class Loader : MonoBehaviour {
 
     private void SetupSplash()
     {
-        int width = Screen.width;
-        int offset = 0;
-
         Splash.texture = LoadPNG(_SplashOptions.GetName(_SplashCount));
         Splash.color = Color.black;
 
-        width = 4 * Screen.height / 3;
-        offset = (Screen.width - width) / 2;
+        int width = 4 * Screen.height / 3;
+        int offset = (Screen.width - width) / 2;
 
         Rect splashRect = new Rect(-Screen.width / 2 + offset, -Screen.height / 2, width, Screen.height);
         Splash.pixelInset = splashRect;

@@ -23,7 +23,7 @@ public class Rope : MonoBehaviour
 
         Joint1.rigidbody.centerOfMass += Vector3.up * Joint1COM;
 
-        Joint1.transform.localPosition = _Anchor1 - (Joint1Y + Joint1.anchor.y) * Joint1.transform.transform.up;
+        Joint1.transform.localPosition = _Anchor1 - (Joint1Y + Joint1.anchor.y) * Joint1.transform.up;
     }
 
     // Use this for initialization

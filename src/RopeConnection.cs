@@ -41,8 +41,8 @@ public class RopeConnection : MonoBehaviour
         Joint1.rigidbody.centerOfMass += Vector3.up * Joint1COM;
         Joint2.rigidbody.centerOfMass += Vector3.up * Joint2COM;
 
-        Joint1.transform.localPosition = _Anchor1 - (Joint1Y + Joint1.anchor.y) * Joint1.transform.transform.up;
-        Joint2.transform.localPosition = _Anchor2 - (Joint2Y + Joint2.anchor.y) * Joint2.transform.transform.up;
+        Joint1.transform.localPosition = _Anchor1 - (Joint1Y + Joint1.anchor.y) * Joint1.transform.up;
+        Joint2.transform.localPosition = _Anchor2 - (Joint2Y + Joint2.anchor.y) * Joint2.transform.up;
 
         SplineShadow.transform.localPosition = Entity.GetShadowOffset(0);
     }

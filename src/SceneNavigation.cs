@@ -43,9 +43,7 @@ public static class SceneNavigation
 
     public static int GetBuildLevelIndex(WorldType worldType, int level)
     {
-        int buildLevel = StartLevels[(int)worldType] + level;
-
-        return buildLevel;
+        return StartLevels[(int)worldType] + level;
     } 
 
     public static void SetLastPlayed()
