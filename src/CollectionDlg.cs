@@ -61,9 +61,9 @@ public class CollectionDlg : Dialog
     private void Setup()
     {
         // Big Items
-        bool[] bonusOpened = new bool[36];
+        bool[] bonusOpened = new bool[(int)BonusType.Count];
 
-        for ( int i = 0; i < 36; ++i )
+        for ( int i = 0; i < (int)BonusType.Count; ++i )
         {
             bonusOpened[i] = Profiles.Active.HasBonus( (BonusType)i );
 
@@ -221,7 +221,7 @@ public class CollectionDlg : Dialog
         _Buttons = new LevelButton[buttonsCount];
 
         // BonusItems
-        _BigItems = new PackedSprite[36];
+        _BigItems = new PackedSprite[(int)BonusType.Count];
 
         int idx = 0;
         int btIndex = 0;

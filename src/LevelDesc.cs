@@ -84,7 +84,7 @@ public static class LevelDescription
         }
         Initialized = true;
 
-        BonusPlaces = new BonusPlace[36];
+        BonusPlaces = new BonusPlace[(int)BonusType.Count];
         for (int i = 0; i < BonusPlaces.Length; i++) {
             BonusPlaces[i] = new BonusPlace();
         }

@@ -84,7 +84,7 @@ public class MenuAPI : MonoBehaviour
 	
 	void InitGUI()
 	{
-		_Dialogs	= new Dialog[17];
+		_Dialogs	= new Dialog[(int)DialogName.Count];
 		
 		_Dialogs[ (int)DialogName.MainMenu ]	= (MainMenuDlg)GameObject.Find( "MenuAPI/MainMenuDlg" ).GetComponent( typeof( MainMenuDlg ) );
 		

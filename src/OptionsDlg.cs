@@ -82,7 +82,7 @@ public class OptionsDlg : Dialog
         int lang = (int)Strings.Language;
         ++lang;
 
-        if ( lang >= 7 )
+        if ( lang >= (int)LanguageType.Count )
             lang = 0;
 
         Strings.Language = (LanguageType)lang;

@@ -25,7 +25,7 @@ public class Profile
 		
 		Table			= new ProfileRecord( true );
 		
-		AchievementsProgress	= new float[15];		
+		AchievementsProgress	= new float[(int)AchievementName.Count];		
 		GameCompleted			= false;
 	}
 	
@@ -123,8 +123,8 @@ public class Profile
 
 	void UnlockBonusLevels()
 	{		
-		bool[] levels	= new bool[36];
-		for ( int i = 0; i < 36; ++i )
+		bool[] levels	= new bool[(int)BonusType.Count];
+		for ( int i = 0; i < (int)BonusType.Count; ++i )
 		{
 			BonusPlace place	= LevelDescription.GetBonusPlace( (BonusType)i );
 			levels[i]			= Table.Get( place.World )[place.Level].Bonus;

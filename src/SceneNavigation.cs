@@ -33,9 +33,9 @@ public static class SceneNavigation
 
         Profiles.Init();
 
-		StartLevels = new int[5];
-		StartLevels[0] = 3;
-		for (int i = 1; i < 5; i++)
+		StartLevels = new int[(int)WorldType.Count];
+		StartLevels[0] = FirstLevel;
+		for (int i = 1; i < (int)WorldType.Count; i++)
 		{
 			StartLevels[i] = StartLevels[i - 1] + WorldDesc.LevelsPerWorld[i - 1];
 		}
@@ -54,7 +54,7 @@ public static class SceneNavigation
         int level = 0;
         bool found = false;
 
-        for (int i = 1; i < 5; i++)
+        for (int i = 1; i < (int)WorldType.Count; i++)
         {
             if (buildLevel < StartLevels[i])
             {

@@ -109,7 +109,7 @@ public class SettingsDlg : Dialog
 		int lang	= (int)Strings.Language;
 		++lang;
 
-		if ( lang >= 7 )
+		if ( lang >= (int)LanguageType.Count )
 		{
 			lang	= 0;
 		}
