@@ -15,8 +15,8 @@ public class RopeConnection : MonoBehaviour
 
     public bool DrawGizmos = true;
 
-    private Vector3 _A1;
-    private Vector3 _A2;
+    private Vector3 _Acceleration1;
+    private Vector3 _Acceleration2;
     private Vector3 _Velocity1;
     private Vector3 _Velocity2;
 
@@ -61,8 +61,8 @@ public class RopeConnection : MonoBehaviour
 
     private void FixedUpdate()
     {
-        _A1 = 0.5f * (_A1 + (Joint1.rigidbody.velocity - _Velocity1) / Time.fixedDeltaTime);
-        _A2 = 0.5f * (_A2 + (Joint2.rigidbody.velocity - _Velocity2) / Time.fixedDeltaTime);
+        _Acceleration1 = 0.5f * (_Acceleration1 + (Joint1.rigidbody.velocity - _Velocity1) / Time.fixedDeltaTime);
+        _Acceleration2 = 0.5f * (_Acceleration2 + (Joint2.rigidbody.velocity - _Velocity2) / Time.fixedDeltaTime);
 
         Vector3 delta = Joint1.transform.position - _Anchor1;
         delta.z = 0;
@@ -83,8 +83,8 @@ public class RopeConnection : MonoBehaviour
             float cos1 = Mathf.Cos(Joint1.transform.localEulerAngles.z * Mathf.Deg2Rad);
             float cos2 = Mathf.Cos(Joint2.transform.localEulerAngles.z * Mathf.Deg2Rad);
 
-            Vector3 f1 = -cos1 * Physics.gravity * m - _A1 * m1;
-            Vector3 f2 = -cos2 * Physics.gravity * m - _A2 * m2;
+            Vector3 f1 = -cos1 * Physics.gravity * m - _Acceleration1 * m1;
+            Vector3 f2 = -cos2 * Physics.gravity * m - _Acceleration2 * m2;
 
 
             float percent = Mathf.Clamp(((deltaDistance + 5) / 5), 0, 3);

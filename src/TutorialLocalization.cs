@@ -8,7 +8,7 @@ public class TutorialLocalization : MonoBehaviour
 	{
 		SpriteText text = gameObject.GetComponent(typeof(SpriteText)) as SpriteText;
 			
-		int buildIndex = (int)StringName.Tutorial_1 + (int)Id;
-		text.Text = Strings.Get((StringName)buildIndex);
+		int stringIndex = (int)StringName.Tutorial_1 + (int)Id;
+		text.Text = Strings.Get((StringName)stringIndex);
 	}
 }

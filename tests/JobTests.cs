@@ -5,7 +5,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of JOBS.md, each starting the game as the README does
+// One test for each thing a player does, each starting the game as the README does
 public class JobTests
 {
 	const string Level1 = GameRun.ToWorld1 + "press MenuAPI/SelectLevelDlg/Level_1/Btn\nwait 0.4\n";

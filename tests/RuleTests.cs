@@ -128,7 +128,7 @@ public class RuleTests
 		Assert.Equal(1000, LevelDescription.Get(WorldType._4, 5).GetScore(15));
 	}
 
-	// Job 20: a rope joint turned a quarter away from its rest holds up nothing (cos 90° = 0), so the
+	// A rope joint turned a quarter away from its rest holds up nothing (cos 90° = 0), so the
 	// first physics step leaves it falling straight down
 	[Fact]
 	public void RopeConnection_TheLiftFollowsTheCosineOfTheJointsTurn()
@@ -192,7 +192,7 @@ public class RuleTests
 		Assert.Equal(names.Length, names.Distinct().Count());
 	}
 
-	// Job 16: the purchase dialog shows where a lite version ends a world; the PC version is full, so
+	// The purchase dialog shows where a lite version ends a world; the PC version is full, so
 	// the test opens it as the menu's default dialog
 	[Fact]
 	public void Purchase_OkAsksTheBillingStandInForTheFullVersionCancelGoesBack()
